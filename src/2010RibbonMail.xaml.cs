@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Controls;
+using TransitionCommon;
+
+namespace WordTransitionHelper
+{
+    /// <summary>
+    /// The ribbon of the 2010 new mail screen.
+    /// </summary>
+    public partial class Word2010RibbonMail : UserControl
+    {
+        public Word2010RibbonMail()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The button of this ribbon whose Name, else Tag, is findName; null when there is none.
+        /// </summary>
+        public DependencyObject FindObject(string findName)
+        {
+            return OfficeControlBase.FindItem(this, findName);
+        }
+    }
+}
