@@ -53,6 +53,7 @@ namespace WordTransitionHelper {
         public override void Localize(string culture) {
             
             this.ImageBackground.Source = ConfigManager.GetIcon("Images/Large/2003_ReplyMail_BG.png");
+            this.TryAnother2.Text = LibraryStringManager.GetStringByName("StartOver");
             RemoveToolBarClickHandling(this.RootMenuToolbarMailReply);
             
             this.Word2003.Children.Remove(this.RootMenuToolbarMailReply);
