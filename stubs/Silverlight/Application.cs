@@ -14,10 +14,7 @@ namespace System.Windows
 
     public delegate void CheckAndDownloadUpdateCompletedEventHandler(object sender, CheckAndDownloadUpdateCompletedEventArgs e);
 
-    public class CheckAndDownloadUpdateCompletedEventArgs : EventArgs
-    {
-        public bool UpdateAvailable { get; internal set; }
-    }
+    public class CheckAndDownloadUpdateCompletedEventArgs : EventArgs { }
 
     public class StartupEventArgs : EventArgs
     {

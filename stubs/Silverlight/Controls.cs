@@ -27,15 +27,10 @@ namespace System.Windows.Controls
         public object Content
         {
             get { return content; }
-            set
-            {
-                Detach(content as UIElement);
-                content = value;
-                Attach(value as UIElement);
-            }
+            set { Replace(ref content, value); }
         }
 
-        internal override IEnumerable<UIElement> VisualChildren => content is UIElement e ? new[] { e } : Enumerable.Empty<UIElement>();
+        internal override IEnumerable<UIElement> VisualChildren => Single(content);
     }
 
     [ContentProperty("Content")]
@@ -46,15 +41,10 @@ namespace System.Windows.Controls
         public UIElement Content
         {
             get { return content; }
-            set
-            {
-                Detach(content);
-                content = value;
-                Attach(value);
-            }
+            set { Replace(ref content, value); }
         }
 
-        internal override IEnumerable<UIElement> VisualChildren => content == null ? Enumerable.Empty<UIElement>() : new[] { content };
+        internal override IEnumerable<UIElement> VisualChildren => Single(content);
     }
 
     /// <summary>Children of an element: adding one sets its parent and loads it when in the tree.</summary>
@@ -98,7 +88,6 @@ namespace System.Windows.Controls
         public static void SetTop(UIElement element, double length) => element.Attached["Canvas.Top"] = length;
         public static double GetTop(UIElement element) => element.GetAttached("Canvas.Top", 0.0);
         public static void SetZIndex(UIElement element, int value) => element.Attached["Canvas.ZIndex"] = value;
-        public static int GetZIndex(UIElement element) => element.GetAttached("Canvas.ZIndex", 0);
     }
 
     public class RowDefinition : DependencyObject
@@ -110,7 +99,6 @@ namespace System.Windows.Controls
     {
         public List<RowDefinition> RowDefinitions { get; } = new List<RowDefinition>();
         public static void SetRow(FrameworkElement element, int value) => element.Attached["Grid.Row"] = value;
-        public static int GetRow(FrameworkElement element) => element.GetAttached("Grid.Row", 0);
     }
 
     public class StackPanel : Panel
@@ -135,15 +123,10 @@ namespace System.Windows.Controls
         public UIElement Child
         {
             get { return child; }
-            set
-            {
-                Detach(child);
-                child = value;
-                Attach(value);
-            }
+            set { Replace(ref child, value); }
         }
 
-        internal override IEnumerable<UIElement> VisualChildren => child == null ? Enumerable.Empty<UIElement>() : new[] { child };
+        internal override IEnumerable<UIElement> VisualChildren => Single(child);
     }
 
     public class TextBlock : FrameworkElement

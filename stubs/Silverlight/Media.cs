@@ -100,7 +100,6 @@ namespace System.Windows.Documents
 {
     public class FontSource
     {
-        public FontSource(Stream stream) { Stream = stream; }
-        internal Stream Stream { get; private set; }
+        public FontSource(Stream stream) { }
     }
 }

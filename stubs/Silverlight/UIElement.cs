@@ -153,6 +153,16 @@ namespace System.Windows
                 child.RaiseLoaded();
         }
 
+        /// <summary>Puts value in a one-child slot: the old child leaves, the new one joins.</summary>
+        internal void Replace<T>(ref T slot, T value) where T : class
+        {
+            Detach(slot as UIElement);
+            slot = value;
+            Attach(value as UIElement);
+        }
+
+        internal static IEnumerable<UIElement> Single(object child) => child is UIElement e ? new[] { e } : Enumerable.Empty<UIElement>();
+
         internal static void Detach(UIElement child)
         {
             if (child != null)
