@@ -61,26 +61,29 @@ namespace Tests
                 Assert.Same(newMail, app.Current());
                 app.Do("click TryAnother2");
             }
-
-            app.Do("click CalendarNewApptMenuCtrl");
-            Assert.IsType<Button>(app.Shown("CalendarNewApptNewMenuCtrl"));
-            app.Do("click CalendarNewApptNewMenuCtrl");
-            Assert.Same(newMail, app.Current());
         }
 
-        [Fact]
-        public void CalendarToggleShowsTheCalendarAndStaysChecked()
+        [Theory]
+        [InlineData("CalendarNewApptMenuCtrl")]
+        [InlineData("CalendarNewMeetingMenuCtrl")]
+        [InlineData("ContactsExistingMenuCtrl")]
+        public void CalendarToggleStaysCheckedAndNewButtonShowsTheNewMailScreen(string screen)
         {
             App app = Guide.StartPackaged();
-            app.Do("click CalendarNewApptMenuCtrl");
+            app.Do("click " + screen);
             var toggle = (ToggleButton)app.Shown("ToggleButton");
 
             app.Do("click ToggleButton");
             Assert.Same(app.View<object>("CalendarMenuCtrl"), app.Current());
-            Assert.True(toggle.IsChecked);
-
-            toggle.DeliverMouseLeave();
+            app.Do("click ClickRect", "leave ToggleButton");
+            Assert.Same(app.View<object>(screen), app.Current());
             Assert.Equal("IsChecked", toggle.VisualState);
+
+            Assert.IsType<Button>(app.Shown("CalendarNewApptNewMenuCtrl"));
+            app.Do("click CalendarNewApptNewMenuCtrl");
+            Assert.Same(app.View<object>("CalendarNewApptNewMenuCtrl"), app.Current());
+            app.Do("click TryAnother2");
+            Assert.Same(app.View<object>("HomeCtrl"), app.Current());
         }
     }
 }
