@@ -75,6 +75,7 @@ namespace Tests
 
             app.Do("click ToggleButton");
             Assert.Same(app.View<object>("CalendarMenuCtrl"), app.Current());
+            Assert.True(toggle.IsChecked);
             app.Do("click ClickRect", "leave ToggleButton");
             Assert.Same(app.View<object>(screen), app.Current());
             Assert.Equal("IsChecked", toggle.VisualState);
