@@ -63,12 +63,12 @@ namespace WordTransitionHelper
             AddToolBarClickHandling(RootMenuToolbarCalendarNewAppointment);
 
             // Only the standard and question toolbars get a margin saved in the constructor; the
-            // single-button toolbars take theirs from the replaced control, read after the call
-            // returns.
+            // single-button toolbars take theirs from the replaced control, which the overload
+            // carries over to the new one.
             UpdateButtonToolBar(ref StandardToolbar, "StandardToolbarCalendarNewAppointment", culture, HorizontalAlignment.Left, standardToolbarMargin);
             UpdateButtonToolBar(ref AppointmentLabelToolbar, "LabelToolbarCalendarNewAppointment", culture, HorizontalAlignment.Left);
             // By this point AppointmentLabelToolbar already refers to the new toolbar, so this
-            // writes back the margin it already has rather than the XAML one.
+            // writes back the margin it already took over from the replaced one.
             UpdateSingleButtonToolbarMargin(ref AppointmentLabelToolbar, AppointmentLabelToolbar.Margin);
             UpdateButtonToolBar(ref AppointmentAllDayToolbar, "AllDayToolbarCalendarNewAppointment", culture, HorizontalAlignment.Left);
             UpdateSingleButtonToolbarMargin(ref AppointmentAllDayToolbar, AppointmentAllDayToolbar.Margin);
@@ -135,16 +135,18 @@ namespace WordTransitionHelper
         }
 
         /// <summary>
-        /// Same rebuild as the overload above, except no margin is set here; the caller applies it
-        /// afterwards.
+        /// Same rebuild as the overload above, except the new toolbar keeps the margin of the one
+        /// it replaces.
         /// </summary>
         private void UpdateButtonToolBar(ref Office2003ButtonMenuToolbarSingle toolbar, string barName, string culture, HorizontalAlignment hortAlign)
         {
+            Thickness margin = toolbar.Margin;
             RemoveToolBarClickHandling(toolbar);
             Word2003.Children.Remove(toolbar);
             toolbar = new Office2003ButtonMenuToolbarSingle();
             toolbar.VerticalAlignment = VerticalAlignment.Top;
             toolbar.HorizontalAlignment = hortAlign;
+            toolbar.Margin = margin;
             Word2003.Children.Add(toolbar);
             toolbar.Init(barName, culture);
             toolbar.Load();

@@ -57,9 +57,8 @@ namespace WordTransitionHelper
 
             this.UpdateButtonToolBar(ref this.StandardToolbar, "StandardToolbarCalendarNewMeeting", culture, HorizontalAlignment.Left, standardToolbarMargin);
 
-            // The overload for single-button toolbars never sets a margin, so the margin is copied
-            // in the next step. It reads the new instance, whose Margin is the default, not the
-            // XAML value.
+            // The overload for single-button toolbars gives the new instance the margin of the
+            // replaced one, and the next step writes that margin back.
             UpdateButtonToolBar(ref this.MeetingLabelToolbar, "LabelToolbarCalendarNewMeeting", culture, HorizontalAlignment.Left);
             this.UpdateSingleButtonToolbarMargin(ref this.MeetingLabelToolbar, this.MeetingLabelToolbar.Margin);
             UpdateButtonToolBar(ref this.MeetingAllDayToolbar, "AllDayToolbarCalendarNewMeeting", culture, HorizontalAlignment.Left);
@@ -106,17 +105,19 @@ namespace WordTransitionHelper
         }
 
         /// <summary>
-        /// Same order as the standard toolbar rebuild, but the margin is left to
-        /// UpdateSingleButtonToolbarMargin.
+        /// Same order as the standard toolbar rebuild, but the new toolbar keeps the margin of the
+        /// one it replaces.
         /// </summary>
         private void UpdateButtonToolBar(ref Office2003ButtonMenuToolbarSingle toolbar, string barName, string culture, HorizontalAlignment hortAlign)
         {
+            Thickness margin = toolbar.Margin;
             // Removes the menu bar from the main grid
             this.RemoveToolBarClickHandling(toolbar);
             this.Word2003.Children.Remove(toolbar);
             toolbar = new Office2003ButtonMenuToolbarSingle();
             toolbar.VerticalAlignment = VerticalAlignment.Top;
             toolbar.HorizontalAlignment = hortAlign;
+            toolbar.Margin = margin;
             this.Word2003.Children.Add(toolbar);
             toolbar.Init(barName, culture);
             toolbar.Load();

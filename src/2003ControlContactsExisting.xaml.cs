@@ -81,9 +81,8 @@ namespace WordTransitionHelper {
 
             UpdateButtonToolBar(ref this.StandardToolbar, "StandardToolbarContactsExisting", culture, HorizontalAlignment.Left, standardToolbarMargin);
             UpdateButtonToolBar(ref this.CEContactsToolbar, "ContactsToolbarContactsExisting", culture, HorizontalAlignment.Left);
-            // The single-button overload takes no margin, so the margin the XAML gave the freshly
-            // created toolbar is written back here. Because the control is new, this is the
-            // default margin, not the one from the XAML.
+            // The single-button overload takes no margin; the freshly created toolbar keeps the
+            // one the XAML gave the replaced toolbar, and that margin is written back here.
             UpdateSingleButtonToolbarMargin(ref this.CEContactsToolbar, this.CEContactsToolbar.Margin);
             UpdateButtonToolBar(ref this.CECategoriesToolbar, "CategoriesToolbarContactsExisting", culture, HorizontalAlignment.Left);
             UpdateSingleButtonToolbarMargin(ref this.CECategoriesToolbar, this.CECategoriesToolbar.Margin);
@@ -147,15 +146,17 @@ namespace WordTransitionHelper {
 
 
         /// <summary>
-        /// Single-button variant. It sets no margin; callers apply one afterwards.
+        /// Single-button variant. The new toolbar keeps the margin of the one it replaces.
         /// </summary>
         void UpdateButtonToolBar(ref Office2003ButtonMenuToolbarSingle toolbar, String barName, string culture, HorizontalAlignment hortAlign) {
+            Thickness margin = toolbar.Margin;
             RemoveToolBarClickHandling(toolbar);
             this.Word2003.Children.Remove(toolbar);
 
             toolbar = new Office2003ButtonMenuToolbarSingle();
             toolbar.VerticalAlignment = VerticalAlignment.Top;
             toolbar.HorizontalAlignment = hortAlign;
+            toolbar.Margin = margin;
             this.Word2003.Children.Add(toolbar);
             toolbar.Init(barName, culture);
             toolbar.Load();

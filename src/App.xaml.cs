@@ -61,13 +61,14 @@ namespace WordTransitionHelper
         {
             using (IsolatedStorageFile isoFile = IsolatedStorageFile.GetUserStoreForApplication())
             {
-                // The copy goes in 10000-byte blocks. A block shorter than 10000 bytes ends the
-                // loop, e.g. 25000 bytes take three reads: 10000, 10000 and 5000. Copying starts
-                // at the stream's current position.
+                // The copy goes in 10000-byte blocks until a read returns nothing, since a read may
+                // return fewer bytes before the end. Copying starts at the beginning of the archive,
+                // so a second install copies it whole as well.
                 int fileSize = 10000;
                 int fileBytesRead = 0;
 
                 var bytes = new byte[fileSize];
+                ConfigManager.ResourceZIP.Stream.Position = 0;
                 using (IsolatedStorageFileStream outputStream = new IsolatedStorageFileStream(oobFile, FileMode.Create, isoFile))
                 {
                     do
@@ -75,7 +76,7 @@ namespace WordTransitionHelper
                         fileBytesRead = ConfigManager.ResourceZIP.Stream.Read(bytes, 0, fileSize);
                         outputStream.Write(bytes, 0, fileBytesRead);
                     }
-                    while (fileBytesRead == fileSize);
+                    while (fileBytesRead > 0);
                     outputStream.Close();
                 }
 

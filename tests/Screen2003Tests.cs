@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -115,6 +116,21 @@ namespace Tests
         public void ASecondLocalizeKeepsOneOfEachToolbarInPlaceAndWorking()
         {
             App app = Guide.StartPackaged();
+            // The second Localize reads toolbars that name no Margin, so each keeps the one it has.
+            var archive = new MemoryStream();
+            archive.Write(((MemoryStream)ConfigManager.ResourceZIP.Stream).ToArray());
+            using (var zip = new ZipArchive(archive, ZipArchiveMode.Update, true))
+            {
+                XDocument toolbars;
+                using (Stream stream = zip.GetEntry("en-US/Toolbars.xml").Open())
+                    toolbars = XDocument.Load(stream);
+                toolbars.Descendants("Toolbar").Attributes("Margin").Remove();
+                zip.GetEntry("en-US/Toolbars.xml").Delete();
+                using (Stream stream = zip.CreateEntry("en-US/Toolbars.xml").Open())
+                    toolbars.Save(stream);
+            }
+            archive.Position = 0;
+            ConfigManager.ReadCompleted(archive);
             foreach (string screen in Guide.Screens2003)
             {
                 app.Do("click " + screen);

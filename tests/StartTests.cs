@@ -82,6 +82,11 @@ namespace Tests
 
             RunExample(store, "uninstall\n", "--oob", "ResourceZIP=OutlookResources.zip");
             Assert.Empty(copies());
+
+            App app = Guide.StartPackaged();
+            app.Do("install", "uninstall", "install");
+            Assert.Equal(File.ReadAllBytes(PackagedArchive), File.ReadAllBytes(Assert.Single(Directory.GetFiles(Guide.Store, "OutlookResources.zip", SearchOption.AllDirectories))));
+            app.Do("uninstall");
         }
 
         [Fact]
