@@ -64,16 +64,16 @@ namespace WordTransitionHelper
                 // The copy goes in 10000-byte blocks until a read returns nothing, since a read may
                 // return fewer bytes before the end. Copying starts at the beginning of the archive,
                 // so a second install copies it whole as well.
-                int fileSize = 10000;
+                int blockSize = 10000;
                 int fileBytesRead = 0;
 
-                var bytes = new byte[fileSize];
+                var bytes = new byte[blockSize];
                 ConfigManager.ResourceZIP.Stream.Position = 0;
                 using (IsolatedStorageFileStream outputStream = new IsolatedStorageFileStream(oobFile, FileMode.Create, isoFile))
                 {
                     do
                     {
-                        fileBytesRead = ConfigManager.ResourceZIP.Stream.Read(bytes, 0, fileSize);
+                        fileBytesRead = ConfigManager.ResourceZIP.Stream.Read(bytes, 0, blockSize);
                         outputStream.Write(bytes, 0, fileBytesRead);
                     }
                     while (fileBytesRead > 0);
@@ -133,8 +133,7 @@ namespace WordTransitionHelper
                 // Offline out-of-browser runs fall back to the copy saved at install time.
                 if ((Application.Current.IsRunningOutOfBrowser) && (!NetworkInterface.GetIsNetworkAvailable()))
                 {
-                    Stream isoStream = LoadFile();
-                    ConfigManager.ReadCompleted(isoStream);
+                    ConfigManager.ReadCompleted(LoadFile());
                 }
                 else if (e.InitParams.ContainsKey("ResourceZIP"))
                 {
@@ -174,11 +173,10 @@ namespace WordTransitionHelper
         public void LoadMergedResourceFromFile(string fileName)
         {
             ResourceDictionary res = new ResourceDictionary();
-            string x = string.Format("/TransitionCommon;component/Resources/{0}", fileName);
-            res.Source = new Uri(x, UriKind.RelativeOrAbsolute);
+            res.Source = new Uri(string.Format("/TransitionCommon;component/Resources/{0}", fileName), UriKind.RelativeOrAbsolute);
             // Skips a dictionary whose Source is already merged, so repeated calls do not stack
             // styles.
-            if (!Current.Resources.MergedDictionaries.Any(y => y.Source.Equals(res.Source)))
+            if (!Current.Resources.MergedDictionaries.Any(dictionary => dictionary.Source.Equals(res.Source)))
             {
                 Current.Resources.MergedDictionaries.Add(res);
             }
