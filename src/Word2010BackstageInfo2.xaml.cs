@@ -63,24 +63,22 @@ namespace WordTransitionHelper
 
         void ShowMenu(FrameworkElement ele, Menu menu)
         {
-            GeneralTransform qqq = ele.TransformToVisual(MenuStackPanel);
-            Point sourcePoint = qqq.Transform(new Point());
+            Point sourcePoint = ele.TransformToVisual(MenuStackPanel).Transform(new Point());
             double y = sourcePoint.Y + ele.ActualHeight + 5;
             // If the menu would extend past y = 502 in panel coordinates it is flipped above the
             // button. Example: button top 300, height 40, menu 200 tall gives 345 + 200 = 545 >
             // 502, so it opens above.
             if (y + menu.RealHeight > 502)
             {
-                Point p = ele.TransformToVisual(MenuStackPanel).Transform(new Point());
                 // Anchor lies the button height plus 23 above the button top; x is always 0, the
                 // panel's left edge.
-                menu.Show(instant: false, anchor: new Point(0, p.Y + (-ele.ActualHeight - 23)), modal: false);
+                menu.Show(instant: false, anchor: new Point(0, sourcePoint.Y + (-ele.ActualHeight - 23)), modal: false);
             }
             else
             {
                 // Default placement is 5 below the button's bottom edge, the same value tested
                 // above.
-                menu.Show(instant: false, anchor: new Point(0, ele.TransformToVisual(MenuStackPanel).Transform(new Point()).Y + ele.ActualHeight + 5), modal: false);
+                menu.Show(instant: false, anchor: new Point(0, y), modal: false);
             }
         }
 
@@ -99,8 +97,7 @@ namespace WordTransitionHelper
             // GetResourceStream returns null if the entry is absent from the package, so a wrong
             // key fails here with a null reference.
             System.Windows.Resources.StreamResourceInfo streamInfo = Application.GetResourceStream(ConfigManager.ResourceZIP, new Uri(xmlPath, UriKind.Relative));
-            System.IO.Stream stream = streamInfo.Stream;
-            base.Localize(stream);
+            base.Localize(streamInfo.Stream);
 
             // Must follow base.Localize so ribbon metadata applies to the loaded texts.
             ApplyRibbonMetaData();

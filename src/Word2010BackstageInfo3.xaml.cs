@@ -50,24 +50,22 @@ namespace WordTransitionHelper
 
         void ShowMenu(FrameworkElement ele, Menu menu)
         {
-            GeneralTransform qqq = ele.TransformToVisual(MenuStackPanel);
-            Point sourcePoint = qqq.Transform(new Point());
+            Point sourcePoint = ele.TransformToVisual(MenuStackPanel).Transform(new Point());
             double y = sourcePoint.Y + ele.ActualHeight + 5;
             // The menu would end past y = 502 in panel coordinates, so it opens above the button
             // instead. Example: button top at 400, height 40, menu 120 tall gives 445 + 120 = 565
             // > 502.
             if (y + menu.RealHeight > 502)
             {
-                Point p = ele.TransformToVisual(MenuStackPanel).Transform(new Point());
                 // Anchor sits the button height plus 23 above the button top; the x stays 0,
                 // aligned with the panel's left edge.
-                menu.Show(instant: false, anchor: new Point(0, p.Y + (-ele.ActualHeight - 23)), modal: false);
+                menu.Show(instant: false, anchor: new Point(0, sourcePoint.Y + (-ele.ActualHeight - 23)), modal: false);
             }
             else
             {
                 // Otherwise the menu opens 5 below the button's bottom edge, the same y tested
                 // above.
-                menu.Show(instant: false, anchor: new Point(0, ele.TransformToVisual(MenuStackPanel).Transform(new Point()).Y + ele.ActualHeight + 5), modal: false);
+                menu.Show(instant: false, anchor: new Point(0, y), modal: false);
             }
         }
 
@@ -84,8 +82,7 @@ namespace WordTransitionHelper
             // The localized XML is read from the resource package; GetResourceStream returns null
             // when the entry is missing, which would throw on the next line.
             System.Windows.Resources.StreamResourceInfo streamInfo = Application.GetResourceStream(ConfigManager.ResourceZIP, new Uri(xmlPath, UriKind.Relative));
-            System.IO.Stream stream = streamInfo.Stream;
-            base.Localize(stream);
+            base.Localize(streamInfo.Stream);
 
             // Runs after base.Localize so ribbon metadata applies to the texts just loaded.
             ApplyRibbonMetaData();
