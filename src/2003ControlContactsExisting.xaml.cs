@@ -176,10 +176,10 @@ namespace WordTransitionHelper {
         }
 
         private void NavToChild(object sender, RoutedEventArgs e) {
-             var MenuItem = sender as FrameworkElement;
-             if (MenuItem != null) {              
+             var element = sender as FrameworkElement;
+             if (element != null) {              
                 // Tag must be set to a view name. A null Tag throws here.
-                GoToView(this.Name, string.Empty, MenuItem.Tag.ToString());
+                GoToView(this.Name, string.Empty, element.Tag.ToString());
              }
 
         }

@@ -108,10 +108,10 @@ namespace WordTransitionHelper {
 
 
         private void NavToChild(object sender, RoutedEventArgs e) {
-            var MenuItem = sender as FrameworkElement;
-            if (MenuItem != null) {
+            var element = sender as FrameworkElement;
+            if (element != null) {
                 // Requires a view name in the sender's Tag. A null Tag throws.
-                GoToView(this.Name, string.Empty, MenuItem.Tag.ToString());
+                GoToView(this.Name, string.Empty, element.Tag.ToString());
             }
         }
 
